@@ -1,0 +1,9 @@
+namespace MelraLin.Other.UpdateOperate
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    class UpdateProgram
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace QClientS
+{
+    /// <summary>
+    /// Holds no members; the marshalled device record is the FinderDeviceData struct.
+    /// </summary>
+    class FinderDeviceDataStruct
+    {
+    }
+}

@@ -1,0 +1,60 @@
+using Newtonsoft.Json;
+using System;
+using System.Net;
+using System.Text;
+using UpdateDeal.JSonOperate.IJsonOperate;
+using UpdateDeal.JSonOperate.JsonModel;
+
+
+namespace UpdateDeal.JSonOperate.VOperate
+{
+    class Json_Newtonsoft : IVJsonDeal
+    {
+        /// <summary>
+        /// 根据指定网址来获取返回值
+        /// </summary>
+        /// <param name="ServerUrl">指定的网址</param>
+        /// <returns>获得的返回值</returns>
+        public string GetJsonFromServer(string ServerUrl)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(ServerUrl as string);
+            WebResponse respose = request.GetResponse();
+            // Reads with the system default code page, not UTF-8, so non-ASCII text can come back
+            // garbled; the note is repaired later in FromVServer.
+            System.IO.StreamReader streamReader = new System.IO.StreamReader(respose.GetResponseStream(), System.Text.Encoding.Default);
+            string jsonData = streamReader.ReadToEnd().Trim();
+            // Closed here rather than with using blocks, so an exception from ReadToEnd leaves the
+            // response open.
+            respose.Close();
+            streamReader.Close();
+            return jsonData;
+        }
+
+        /// <summary>
+        /// 从Json获取到对象
+        /// </summary>
+        /// <param name="JsonStr">传入的字符串</param>
+        /// <returns>传出得到的对象</returns>
+        public V_JsonInfo GetV_JsonInfoFromJson(string JsonStr)
+        {
+            V_JsonInfo v_Json = new V_JsonInfo();
+
+            try
+            {
+                // Malformed JSON is caught and turns into null; an empty string deserializes to
+                // null without throwing.
+                v_Json = JsonConvert.DeserializeObject<V_JsonInfo>(JsonStr);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Error:" + ex.Message);
+                return null;
+            }
+
+
+
+
+            return v_Json;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace UpdateDeal
+{
+    /// <summary>
+    /// Empty type with no members; nothing in the shown library refers to it.
+    /// </summary>
+    public class UpdateDealPlaceholder
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace UpdateProgram.FlagValues
+{
+    public class ProcessFlag
+    {
+        public static bool IfUpdateProgramExists = false;
+
+        public static double BottomWidth = 0;
+    }
+}

@@ -1,0 +1,6 @@
+namespace UpdateProgram.ToolModel.QuickShare
+{
+    class VersionInfoModel
+    {
+    }
+}
