@@ -1,5 +1,4 @@
 using MelraLin.View.PinCode;
-using MelraLin.View.Toolkit;
 using SelbeLix.Other.UpdateProgram;
 using System;
 using System.Windows;

@@ -53,25 +53,25 @@ namespace MelraLin.Other.FileOperation
             if (!int.TryParse(port, out SettingValues.Cross_Port)) {
                 SettingValues.Cross_Port = 10022;
             }
-            // Anything other than the exact H264 name, including an empty string, becomes
+            // Anything other than the exact X264 name, including an empty string, becomes
             // OpenH264.
-            if (encoding.Equals(EncodingAlgorithm.H264.ToString()))
+            if (encoding.Equals(EncodingAlgorithm.X264.ToString()))
             {
-                Logger.LogMsg.PLog(encoding + "当前为X264：" + EncodingAlgorithm.H264.ToString());
-                SettingValues.EncodingAlgorithm_X264_OR_OpenH264 = EncodingAlgorithm.H264;
+                Logger.LogMsg.PLog(encoding + "当前为X264：" + EncodingAlgorithm.X264.ToString());
+                SettingValues.EncodingAlgorithm_X264_OR_OpenH264 = EncodingAlgorithm.X264;
             }
             else
             {
-                Logger.LogMsg.PLog(encoding + "当前为OpenH264" + EncodingAlgorithm.H264.ToString());
-                SettingValues.EncodingAlgorithm_X264_OR_OpenH264 = EncodingAlgorithm.OpenH264;
+                Logger.LogMsg.PLog(encoding + "当前为OpenH264" + EncodingAlgorithm.X264.ToString());
+                SettingValues.EncodingAlgorithm_X264_OR_OpenH264 = EncodingAlgorithm.OPENH264;
             }
-            if (autoEncoding.Equals(EncodingAlgorithm_Auto.Open.ToString()))
+            if (autoEncoding.Equals(EncodingAlgorithm_Auto.YES.ToString()))
             {
-                SettingValues.EncodingAlgorithm_Auto = EncodingAlgorithm_Auto.Open;
+                SettingValues.EncodingAlgorithm_Auto = EncodingAlgorithm_Auto.YES;
             }
             else
             {
-                SettingValues.EncodingAlgorithm_Auto = EncodingAlgorithm_Auto.NoAuto;
+                SettingValues.EncodingAlgorithm_Auto = EncodingAlgorithm_Auto.NO;
             }
             // Only "1" means extended screen; every other value means mirroring.
             if (extendScreen.Equals(1.ToString()))

@@ -29,12 +29,12 @@ namespace MelraLin.Other.LocalShootValue
 
         #region 设置页面
         //准备设置的值：投屏服务器，服务器端口，压缩方式X264，压缩方式OpenH264，投屏方式A，投屏方式B,声音翻译，鼠标加速
-        public static QClientS.EncodingAlgorithm EncodingAlgorithm_X264_OR_OpenH264 = QClientS.EncodingAlgorithm.OpenH264;
+        public static QClientS.EncodingAlgorithm EncodingAlgorithm_X264_OR_OpenH264 = QClientS.EncodingAlgorithm.OPENH264;
         /// <summary>
-        /// NoAuto is what makes the encoder choice fixed in
+        /// NO is what makes the encoder choice fixed in
         /// EncodingAndCrossPresenter.ChangeViewCheckBox.
         /// </summary>
-        public static QClientS.EncodingAlgorithm_Auto EncodingAlgorithm_Auto = QClientS.EncodingAlgorithm_Auto.NoAuto;
+        public static QClientS.EncodingAlgorithm_Auto EncodingAlgorithm_Auto = QClientS.EncodingAlgorithm_Auto.NO;
         #endregion
 
         #region IP和端口

@@ -26,7 +26,7 @@ namespace MelraLin.Other.SetSystemLanguage
                     requestedFontFamily = @"Resource\Fonts\PingFangDictionary.xaml";
                 }
                 catch { }
-                systemLanguage = QClientS.Language.zh_CN;
+                systemLanguage = QClientS.Language.CHINESE;
             }
             else
             {
@@ -36,7 +36,7 @@ namespace MelraLin.Other.SetSystemLanguage
                     requestedFontFamily = @"Resource\Fonts\HelveticaDictionary.xaml";
                 }
                 catch { }
-                systemLanguage = QClientS.Language.en_US;
+                systemLanguage = QClientS.Language.ENGLISH;
             }
             List<System.Windows.ResourceDictionary> listDict = new List<System.Windows.ResourceDictionary>();
 

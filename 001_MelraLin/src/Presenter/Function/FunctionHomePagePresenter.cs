@@ -87,12 +87,12 @@ namespace MelraLin.Presenter.Function
                     {
                         // Only zh_CN and en_US have images; for any other language the old image
                         // stays while the size and margin still change.
-                        if (SystemCulture.systemLanguage == Language.zh_CN)
+                        if (SystemCulture.systemLanguage == Language.CHINESE)
                         {
                             this.view.shootStatus.Source = new BitmapImage(new Uri("/Resource/Images/Function/function_Casting.png", UriKind.RelativeOrAbsolute));
 
                         }
-                        else if (SystemCulture.systemLanguage == Language.en_US)
+                        else if (SystemCulture.systemLanguage == Language.ENGLISH)
                         {
                             this.view.shootStatus.Source = new BitmapImage(new Uri("/Resource/Images/Function/function_Casting_english.png", UriKind.RelativeOrAbsolute));
 
@@ -106,11 +106,11 @@ namespace MelraLin.Presenter.Function
                     }
                     else if (i == 0)
                     {
-                        if (SystemCulture.systemLanguage == Language.zh_CN)
+                        if (SystemCulture.systemLanguage == Language.CHINESE)
                         {
                             this.view.shootStatus.Source = new BitmapImage(new Uri("/Resource/Images/Function/Function_bg.png", UriKind.RelativeOrAbsolute));
                         }
-                        else if (SystemCulture.systemLanguage == Language.en_US)
+                        else if (SystemCulture.systemLanguage == Language.ENGLISH)
                         {
                             this.view.shootStatus.Source = new BitmapImage(new Uri("/Resource/Images/Function/Function_bg_english.png", UriKind.RelativeOrAbsolute));
                         }

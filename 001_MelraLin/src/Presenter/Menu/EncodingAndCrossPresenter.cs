@@ -17,12 +17,12 @@ namespace MelraLin.Presenter.Menu
 
         /// <summary>
         /// Sends the chosen encoder to the native sender; the flag is true only when auto encoding
-        /// is NoAuto.
+        /// is NO.
         /// </summary>
         public void ChangeViewCheckBox()
         {
            
-            SOperation.ClientDllAPI_AVDataSender_EncodeType((int)SettingValues.EncodingAlgorithm_X264_OR_OpenH264, SettingValues.EncodingAlgorithm_Auto == EncodingAlgorithm_Auto.NoAuto ? true : false);
+            SOperation.ClientDllAPI_AVDataSender_EncodeType((int)SettingValues.EncodingAlgorithm_X264_OR_OpenH264, SettingValues.EncodingAlgorithm_Auto == EncodingAlgorithm_Auto.NO ? true : false);
             //视频压缩方式改变，重新启动投屏
             SOperation.ClientDllAPI_AVDataSender_MirroringThenRestart();
         }

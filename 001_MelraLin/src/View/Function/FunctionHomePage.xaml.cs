@@ -1,8 +1,8 @@
 using MelraLin.Other;
+using LocalShootValue = MelraLin.Other.LocalShootValue;
 using MelraLin.Other.FileOperation;
 using MelraLin.Other.Logger;
 using MelraLin.Presenter.Function;
-using MelraLin.View.Home;
 using QClientS;
 using System.Threading;
 using System.Windows;

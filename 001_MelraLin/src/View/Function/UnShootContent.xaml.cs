@@ -1,4 +1,5 @@
 using MelraLin.Other;
+using LocalShootValue = MelraLin.Other.LocalShootValue;
 using MelraLin.Other.Logger;
 using QClientS;
 using System.Windows;

@@ -1,4 +1,3 @@
-using MelraLin.Model.Menu;
 using MelraLin.Presenter.Menu;
 using System.Windows;
 using System.Windows.Input;

@@ -83,13 +83,13 @@ namespace MelraLin.View.Menu
             /// <summary>
             /// 服务器IP端口
             /// </summary>
-            SIP.Text = CastValues.Cross_Server_IP;
-            SPort.Text = CastValues.Cross_Port.ToString();
+            SIP.Text = SettingValues.Cross_Server_IP;
+            SPort.Text = SettingValues.Cross_Port.ToString();
 
             
             // Auto is read independently of the encoder choice, so the auto box and one of the two
             // encoder boxes can both be checked.
-            if (SettingValues.EncodingAlgorithm_Auto == EncodingAlgorithm_Auto.AUTO)
+            if (SettingValues.EncodingAlgorithm_Auto == EncodingAlgorithm_Auto.YES)
                 auto.IsChecked = true;
             // Any value other than OPENH264 falls through to checking x264, so exactly one encoder
             // box starts checked.
@@ -150,10 +150,10 @@ namespace MelraLin.View.Menu
             {
                 if (auto.IsChecked == true)
                 {
-                    SettingValues.EncodingAlgorithm_Auto = EncodingAlgorithm_Auto.AUTO;
+                    SettingValues.EncodingAlgorithm_Auto = EncodingAlgorithm_Auto.YES;
                 }
                 else {
-                    SettingValues.EncodingAlgorithm_Auto = EncodingAlgorithm_Auto.NONE;
+                    SettingValues.EncodingAlgorithm_Auto = EncodingAlgorithm_Auto.NO;
                }
             }
             // Runs after every click, including clicks that only re-check the same box.

@@ -45,7 +45,7 @@ namespace MelraLin.View.Menu
             // page.
             if (s == first)
             {
-                if (SystemCulture.systemLanguage == MelraLin.Other.SetSystemLanguage.Language.Chinese)
+                if (SystemCulture.systemLanguage == QClientS.Language.CHINESE)
                 {
                     HTMLFile = "PinCode.html";
                 }
@@ -56,17 +56,17 @@ namespace MelraLin.View.Menu
             }
             else if (s == second)
             {
-                if (SystemCulture.systemLanguage == MelraLin.Other.SetSystemLanguage.Language.Chinese) HTMLFile = "DConnect.html";
+                if (SystemCulture.systemLanguage == QClientS.Language.CHINESE) HTMLFile = "DConnect.html";
                 else HTMLFile = "DConnect_en.html";
             }
             else if (s == third)
             {
-                if (SystemCulture.systemLanguage == MelraLin.Other.SetSystemLanguage.Language.Chinese) HTMLFile = "Function.html";
+                if (SystemCulture.systemLanguage == QClientS.Language.CHINESE) HTMLFile = "Function.html";
                 else HTMLFile = "Function_en.html";
             }
             else
             {
-                if (SystemCulture.systemLanguage == MelraLin.Other.SetSystemLanguage.Language.Chinese) HTMLFile = "Setting.html";
+                if (SystemCulture.systemLanguage == QClientS.Language.CHINESE) HTMLFile = "Setting.html";
                 else HTMLFile = "Setting_en.html";
             }
 
@@ -94,7 +94,7 @@ namespace MelraLin.View.Menu
             if (ifFirstTime)
             {
                 LogMsg.PLog("第一次进入。。。");
-                HTMLFile = SystemCulture.systemLanguage == MelraLin.Other.SetSystemLanguage.Language.Chinese ? "PinCode.html" : "PinCode_en.html";
+                HTMLFile = SystemCulture.systemLanguage == QClientS.Language.CHINESE ? "PinCode.html" : "PinCode_en.html";
                 ifFirstTime = false;
                 LogMsg.PLog("当前文本为：" + HTMLFile);
             }

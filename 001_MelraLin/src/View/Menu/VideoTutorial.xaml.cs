@@ -28,6 +28,7 @@ namespace MelraLin.View.Menu
             return VideoTutorInstance;
         }
         private WindowsFormsHost hostBox;
+        private AxWindowsMediaPlayer axWmpBox;
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             LogMsg.PLog(string.Format("“视频教程”页面的{{长，宽}}为：{{{0},{1}}}", this.Width, this.Height));

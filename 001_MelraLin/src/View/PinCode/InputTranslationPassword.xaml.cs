@@ -54,11 +54,11 @@ namespace MelraLin.View.PinCode
             }
             else
             {
-                if (Other.SetSystemLanguage.SystemCulture.systemLanguage == QClientS.Language.Chinese)
+                if (Other.SetSystemLanguage.SystemCulture.systemLanguage == QClientS.Language.CHINESE)
                 {
                     MessageBox.Show("请输入有效字符");
                 }
-                else if (Other.SetSystemLanguage.SystemCulture.systemLanguage == QClientS.Language.English)
+                else if (Other.SetSystemLanguage.SystemCulture.systemLanguage == QClientS.Language.ENGLISH)
                 {
                     MessageBox.Show("Please Input Available characters");
                 }

@@ -7,7 +7,6 @@ using System.Windows.Media;
 using MelraLin.Other;
 using MelraLin.Other.LocalShootValue;
 using System.Drawing;
-using MelraLin.Other.Langugae;
 using MelraLin.Other.Logger;
 
 namespace MelraLin.View.RevMirro
