@@ -1,4 +1,5 @@
 using RecordInformation;
+using System;
 using Xunit;
 
 namespace SelbeLix.Tests
@@ -21,6 +22,18 @@ namespace SelbeLix.Tests
 
             Assert.Equal(new[] { "10.1.2.4", "10023", "OPENH264", "YES", "0", "True", "False", "654321", "87654321", "False", "0" },
                 new[] { ip, port, encoding, auto, extend, sound, mouse, six, eight, pinPage, connectOrShooting });
+        }
+
+        [Fact]
+        public void MissingFileKeepsTheCallersValues()
+        {
+            DataBank.DeleteFile(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\SelbeLix\\FileConfig.ini");
+
+            string ip = "kept", port = "", encoding = "", auto = "", extend = "", sound = "", mouse = "", six = "", eight = "", pinPage = "", connectOrShooting = "1";
+            DataBank.ReadFile(ref ip, ref port, ref encoding, ref auto, ref extend, ref sound, ref mouse, ref six, ref eight, ref pinPage, ref connectOrShooting);
+
+            Assert.Equal("kept", ip);
+            Assert.Equal("1", connectOrShooting);
         }
     }
 }
