@@ -109,6 +109,16 @@ static void load_receivers(void)
     fclose(f);
 }
 
+/* The receiver whose code (by_code) or address is value, or -1. */
+static int find_receiver(const char *value, int by_code)
+{
+    int i;
+    for (i = 0; i < receiver_count; i++)
+        if (strcmp(by_code ? receivers[i].code : receivers[i].address, value) == 0)
+            return i;
+    return -1;
+}
+
 /* A connection asked for: a password first where the receiver has one. */
 static void connect_to(int mode)
 {
@@ -148,11 +158,7 @@ API void CALL ClientDllAPI_QueryServer_ReleaseQuery(void) { }
 
 API void CALL ClientDllAPI_QueryServer_Start2Query(const char *pincode)
 {
-    int i;
-    target = -1;
-    for (i = 0; i < receiver_count; i++)
-        if (strcmp(receivers[i].code, pincode) == 0)
-            target = i;
+    target = find_receiver(pincode, 1);
     send_message(target >= 0 ? QUERY_FOUND : QUERY_NOT_FOUND);
 }
 
@@ -186,11 +192,7 @@ API void CALL ClientDllAPI_DeviceFinder_StartOrStop_Broadcasting(int start_or_st
 
 API void CALL ClientDllAPI_DeviceFinder_DetectingDstDevice(const char *DstDeviceIP)
 {
-    int i;
-    target = -1;
-    for (i = 0; i < receiver_count; i++)
-        if (strcmp(receivers[i].address, DstDeviceIP) == 0)
-            target = i;
+    target = find_receiver(DstDeviceIP, 0);
     send_message(target >= 0 ? DETECT_FOUND : DETECT_NOT_FOUND);
 }
 
