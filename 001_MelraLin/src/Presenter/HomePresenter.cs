@@ -148,6 +148,7 @@ namespace MelraLin.Presenter
                     break;
                 case CastMessage.DETECT_FOUND:
                     SettingValues.throughSixPinCode = false;
+                    SettingValues.isSixPINCode = false;
                     SOperation.ClientDllAPI_AVDataSender_ConnectFindedDstDev(mode);
                     break;
                 case CastMessage.QUERY_NOT_FOUND:

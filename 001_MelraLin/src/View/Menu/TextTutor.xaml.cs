@@ -75,6 +75,14 @@ namespace MelraLin.View.Menu
             HtmlShow.Navigate(new Uri(strDirectory + HTMLFile));
         }
 
+        protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+        {
+            // A closed WPF window cannot be shown again, so closing is turned into hiding to keep
+            // the single instance usable.
+            e.Cancel = true;
+            this.Hide();
+        }
+
         private void Window_MouseMove(object sender, MouseEventArgs e)
         {
             if (e.LeftButton == MouseButtonState.Pressed)

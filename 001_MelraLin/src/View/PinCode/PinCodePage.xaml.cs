@@ -123,6 +123,7 @@ namespace MelraLin.View.PinCode
                 // share one submit route.
                 presenter.send_event?.Invoke("Return");
             }
+            CodeContain.Focus();
         }
         private void PageCode_PreviewKeyDown(object sender, KeyEventArgs e)
         {
@@ -281,6 +282,7 @@ namespace MelraLin.View.PinCode
                 Other.FileOperation.FileOperate.WriteInfo();       //记住数值
             });
             new Thread(threadStart).Start();   //启动新线程
+            CodeContain.Focus();
         }
     }
 }
