@@ -98,6 +98,17 @@ namespace SelbeLix.Tests
             Assert.Equal(string.Empty, AskReceiverAnsweringWith("127.0.0.9", new byte[] { 1, 5, 65, 66 }));
             Assert.Equal(string.Empty, AskReceiverAnsweringWith("127.0.0.9", new byte[] { 1, 1, 65, 9, 0, 0, 0, 66 }));
 
+            // A receiver that never answers: the name is given up, not waited for.
+            using (new UdpClient(new IPEndPoint(IPAddress.Parse("127.0.0.9"), ReceiversServer.DATAPORT)))
+            {
+                SettingValues.IP_NowConnected = "127.0.0.9";
+                string name = null;
+                Thread ask = new Thread(() => name = DLLer.GetDeviceName()) { IsBackground = true };
+                ask.Start();
+                Assert.True(ask.Join(10000));
+                Assert.Equal(string.Empty, name);
+            }
+
             SettingValues.IP_NowConnected = "not an address";
             Assert.Equal("No Device Information...", DLLer.GetDeviceName());
         }

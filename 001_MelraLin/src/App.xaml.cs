@@ -32,6 +32,7 @@ namespace MelraLin
             else
             {
                 Shutdown();
+                return;
             }
             new Thread(() =>
             {

@@ -1,6 +1,7 @@
 // Stand-in for the update server that SelbeLix.exe asks at start (UpdateOperate.CompareServerVersion
 // through UpdateDeal.FromVServer) and that the updater downloads from (DownloadFile). It serves one
-// zip as the latest version, on port 80 of this machine:
+// zip as the latest version, over HTTPS on port 443 of this machine (the port's certificate is
+// bound outside, as the README says):
 //   UpdateServer.exe <zip file> <version> <note>
 using System;
 using System.IO;
@@ -23,7 +24,7 @@ namespace UpdateServer
             this.zipFile = zipFile;
             this.version = version;
             this.note = note;
-            listener.Prefixes.Add("http://+:80/");
+            listener.Prefixes.Add("https://+:443/");
             listener.Start();
             new Thread(() =>
             {
@@ -110,7 +111,7 @@ namespace UpdateServer
             }
             using (new UpdateServer(args[0], args[1], args[2]))
             {
-                Console.WriteLine("Version {0} ({1}) on port 80; press Enter to stop.", args[1], Path.GetFileName(args[0]));
+                Console.WriteLine("Version {0} ({1}) on port 443; press Enter to stop.", args[1], Path.GetFileName(args[0]));
                 Console.ReadLine();
             }
         }

@@ -58,6 +58,7 @@ namespace MelraLin.Other.DLLOperate
             if (!IPAddress.TryParse(RemoteServerIP, out remoteServerIPAddress) || remoteServerIPAddress == null)
             {
                 LogMsg.PLog("不是有效IP");
+                udpc.Close();
                 return "No Device Information...";
             }
             
@@ -67,14 +68,18 @@ namespace MelraLin.Other.DLLOperate
             byte[] result = null;
             try
             {
+                // A receiver that does not answer within 3 s counts as no reply.
+                udpc.Client.ReceiveTimeout = 3000;
                 udpc.Send(SendData, SendData.Length, Target_iep);
-                // Receive has no timeout set here and waits until a reply arrives or a socket
-                // error occurs.
                 result = udpc.Receive(ref Target_iep);
             }
             catch
             {
                 LogMsg.PLog("UDP发送失败重试");
+            }
+            finally
+            {
+                udpc.Close();
             }
             //不为空则进行解析
             if (result == null || result.Length == 0)

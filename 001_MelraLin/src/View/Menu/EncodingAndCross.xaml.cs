@@ -180,19 +180,18 @@ namespace MelraLin.View.Menu
 
         public void AfterConfirm()
         {
-            SettingValues.Cross_Server_IP = SIP.Text;
-            // Non-numeric or out-of-range port text makes int.Parse throw; the address has already
-            // been assigned at that point.
+            // Non-numeric or out-of-range port text makes int.Parse throw; then neither the address
+            // nor the port is changed or saved.
             try
             {
                 SettingValues.Cross_Port = int.Parse(SPort.Text);
             }catch
             {
                 LogMsg.PLog("服务器IP或端口号输入错误");
-                // Close only hides this window (see OnClosing), so execution continues to the save
-                // below even after a parse failure.
                 Close();
+                return;
             }
+            SettingValues.Cross_Server_IP = SIP.Text;
             presenter.WriteInfo();
             this.Close();
         }

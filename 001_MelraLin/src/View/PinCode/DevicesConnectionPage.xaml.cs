@@ -132,7 +132,7 @@ namespace MelraLin.View.PinCode
             // SelectionChanged sets tempDevice before the lines below read it.
             listView.SelectedItem = tempButton.Tag;
             LogMsg.PLog("======");
-            LogMsg.PLog("Device:" + tempDevice.deviceName);
+            LogMsg.PLog("Device:" + tempDevice?.deviceName);
             LogMsg.PLog("======");
 
             //停止检索
@@ -141,6 +141,7 @@ namespace MelraLin.View.PinCode
             if (tempDevice == null)
             {
                 LogMsg.PLog("请先选择设备");
+                SOperation.ClientDllAPI_DeviceFinder_StartOrStop_Broadcasting(true);
             }
             else
             {
@@ -167,6 +168,7 @@ namespace MelraLin.View.PinCode
                 catch
                 {
                     LogMsg.PLog("请先选择项");
+                    SOperation.ClientDllAPI_DeviceFinder_StartOrStop_Broadcasting(true);
                 }
             }
         }

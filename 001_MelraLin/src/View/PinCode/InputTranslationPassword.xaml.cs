@@ -38,9 +38,9 @@ namespace MelraLin.View.PinCode
 
             LogMsg.PLog("点击了确认后，此时isCorrecScreenKey的值：" + SettingValues.isCorrectScreenKey);
             string PassWord = PasswordText.Text;  
-            // A password is sent when it is all ASCII letters and digits, or when it is ten
-            // characters or fewer; only a longer password with other characters is turned away.
-            if (IsValidPassword(PassWord)|| PassWord.Length <= 10)
+            // A password is sent when it is all ASCII letters and digits and ten characters or
+            // fewer; any other is turned away.
+            if (IsValidPassword(PassWord) && PassWord.Length <= 10)
             {
                 LogMsg.PLog("开始进行密码验证...");   
                 // The password goes through a default-codepage to UTF-8 round trip before it

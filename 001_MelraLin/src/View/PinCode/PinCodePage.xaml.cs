@@ -181,18 +181,18 @@ namespace MelraLin.View.PinCode
                 {
                     presenter.send_event?.Invoke("9");
                 }
-                else if (e.Key.ToString().Equals(Key.Back.ToString()))
+                else if (iStr.Equals(Key.Back.ToString()))
                 {
-                    // While Backspace is held this loop keeps sending "Back" without yielding, so
-                    // one press can erase every digit rather than one.
-                    while (Keyboard.IsKeyDown(Key.Back))
+                    // One "Back" a key press; a held Backspace repeats through the key's own
+                    // auto-repeat.
+                    if (Keyboard.IsKeyDown(Key.Back))
                         presenter.send_event?.Invoke("Back");
                 }
-                else if (e.Key.ToString().Equals(Key.Delete.ToString()))
+                else if (iStr.Equals(Key.Delete.ToString()))
                 {
                     presenter.send_event?.Invoke("Delete");
                 }
-                else if (e.Key.ToString().Equals(Key.Return.ToString()))
+                else if (iStr.Equals(Key.Return.ToString()))
                 {
                     presenter.send_event?.Invoke("Return");
                 }

@@ -12,7 +12,7 @@ namespace SelbeLix.Other.UpdateProgram
 {
     internal class UpdateOperate
     {
-        private const string ServerUrl = "http://updates.example/AppStore2//api//windows/";
+        private const string ServerUrl = "https://updates.example/AppStore2//api//windows/";
         private const string APPID = "YOUR_APP_ID";
         private const string APPName = "SelbeLix";
 
