@@ -128,18 +128,18 @@ namespace QClientS
             {
                 Logger.LogMsg("当前无连接");
                 // After five quick retries, 300 ms apart, it waits 3 s once and starts counting
-                // again. The sleeps run on the timer's dispatcher thread.
+                // again. The waits are the timer's interval, so the dispatcher thread never sleeps.
                 if (wifiReConnectCount >= 5)
                 {
                     Logger.LogMsg("进入3秒等待");
-                    Thread.Sleep(3000);
+                    wifiTimer.Interval = TimeSpan.FromSeconds(3);
                     wifiReConnectCount = 0;
                 }
                 else
                 {
                     GetWifiNameInitial();
                     wifiReConnectCount++;
-                    Thread.Sleep(300);
+                    wifiTimer.Interval = TimeSpan.FromMilliseconds(300);
                 }
             }
         }
@@ -154,8 +154,8 @@ namespace QClientS
             if (wifiTimer == null)
             {
                 wifiTimer = new DispatcherTimer();
-                // The refresh interval is 3 seconds; each tick may also sleep, as noted in
-                // GetWifiNameUpdate.
+                // The refresh interval is 3 seconds; while offline GetWifiNameUpdate shortens it
+                // for its quick retries.
                 wifiTimer.Interval = new TimeSpan(0, 0, 3);  //这里能更改wifi刷新状态时间
                 wifiTimer.Tick += wifiEvent;
             }
@@ -197,12 +197,12 @@ namespace QClientS
             try
             {
                 // Uses the fourth octet of the last IP-enabled adapter address; a non-IPv4 address
-                // or an empty result makes the parse throw, and finally does not catch it.
+                // or an empty result makes the parse throw, and the result stays 0.
                 string ip_lastbyteStr = getIp().Split('.')[3];
                 char ip_lastbyteChar = (char)int.Parse(ip_lastbyteStr);
                 ip_lastbyte = (byte)ip_lastbyteChar;
             }
-            finally
+            catch
             {
             }
             return ip_lastbyte;
@@ -291,10 +291,9 @@ namespace QClientS
                 try
                 {
                     udp.Send(sendbytes, sendbytes.Length, new IPEndPoint(IPAddress.Parse(destinationStr), CastValues.DATAPORT));
-                    // The reply replaces the send buffer, so later tries resend the received
-                    // bytes.
-                    sendbytes = udp.Receive(ref remote);
-                    if (sendbytes[0] == 22)
+                    // The reply is kept apart from the probe, so every try sends byte 21.
+                    Byte[] receivebytes = udp.Receive(ref remote);
+                    if (receivebytes[0] == 22)
                     {
                         ret = true;
                         break;
