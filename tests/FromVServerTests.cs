@@ -12,7 +12,7 @@ namespace SelbeLix.Tests
         /// <summary>
         /// Answers one HTTP request on 127.0.0.1 with the given body; returns the address.
         /// </summary>
-        private static string ServeOnce(string body)
+        internal static string ServeOnce(string body)
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

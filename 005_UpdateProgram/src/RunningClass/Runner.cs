@@ -81,14 +81,16 @@ namespace UpdateProgram.RunningClass
             if (FileAndDirectoryOperation.IfExistsFile(LocalPath))
             {
                 Console.WriteLine("存在zip文件");
-                zipFileOperation.UnZip(LocalPath,
+                if (!zipFileOperation.UnZip(LocalPath,
                   Environment.GetFolderPath(Environment.SpecialFolder.Personal)+@"\SelbeLixTemp"   
                    , "", true,
-                    updateProcess);
+                    updateProcess))
+                    return;
             }
             else
             {
                 Console.WriteLine("Zip文件不存在，return");
+                return;
             }
             updateProcess.ChangeProcess(UpdateProcess.ZIPPROCESS);
 
@@ -102,6 +104,8 @@ namespace UpdateProgram.RunningClass
         {
             if(latestAppInfo!=null)
             {
+                if (v_JsonInfo == null)
+                    v_JsonInfo = new V_JsonInfo();
                 v_JsonInfo.latestAppInfo = latestAppInfo;
                 return;
             }
@@ -124,6 +128,8 @@ namespace UpdateProgram.RunningClass
         /// </summary>
         public void SetDownloadUrl(LatestAppInfo latest)
         {
+            if (v_JsonInfo == null)
+                v_JsonInfo = new V_JsonInfo();
             v_JsonInfo.latestAppInfo = latest;
         }
 

@@ -74,44 +74,57 @@ namespace UpdateProgram.ToolClass
             Stream netStream = null;
             Stream fileStream = null;
 
-            Console.WriteLine("netStream = response.GetResponseStream();");
-            netStream = response.GetResponseStream();//通过网络流读取要下载的文件
-
-            Console.WriteLine("fileStream = new FileStream(saveLocalPath, FileMode.Create);");
-            //在本机上创建一个流，并命名为要下载的名称，方便在本机磁盘上查询
-            fileStream = new FileStream(saveLocalPath, FileMode.Create);
-
-            Console.WriteLine("查询netStream.length");
-            Console.WriteLine("查询netStream.length完成");
-            //一般以1024字节为单位，依次读取磁盘文件并写入流文件中，完成下载的过程。
-            byte[] buffer = new byte[1024];
-            long getDownloadBytes = 0;
-
-            Console.WriteLine("准备写入");
-            int i = netStream.Read(buffer, 0, buffer.Length);
-
-            Console.WriteLine("download得while 前一句");
-
-            while (i > 0)
+            // The streams are closed whether the download ends or fails partway; a failure
+            // leaves the file incomplete, and unpacking it then fails.
+            try
             {
-                Console.WriteLine("Rev:" + i);
-                fileStream.Write(buffer, 0, i);
-                getDownloadBytes = getDownloadBytes + i; // 已经读取的字节数.
+                Console.WriteLine("netStream = response.GetResponseStream();");
+                netStream = response.GetResponseStream();//通过网络流读取要下载的文件
 
-                double downloadPercent = getDownloadBytes / (double)totalBytes;
-                Console.WriteLine("下载百分比：" + downloadPercent);
+                Console.WriteLine("fileStream = new FileStream(saveLocalPath, FileMode.Create);");
+                //在本机上创建一个流，并命名为要下载的名称，方便在本机磁盘上查询
+                fileStream = new FileStream(saveLocalPath, FileMode.Create);
 
-                Console.WriteLine("进入进度条的值：" + (30.00 + downloadPercent * 40.00));
-                updateProcess.NowProcesser(30.00 + (downloadPercent * 40.00));
+                Console.WriteLine("查询netStream.length");
+                Console.WriteLine("查询netStream.length完成");
+                //一般以1024字节为单位，依次读取磁盘文件并写入流文件中，完成下载的过程。
+                byte[] buffer = new byte[1024];
+                long getDownloadBytes = 0;
 
-                Console.WriteLine(String.Format("{0}/{1}", getDownloadBytes, totalBytes));
-                i = netStream.Read(buffer, 0, buffer.Length);//循环读取下载
+                Console.WriteLine("准备写入");
+                int i = netStream.Read(buffer, 0, buffer.Length);
+
+                Console.WriteLine("download得while 前一句");
+
+                while (i > 0)
+                {
+                    Console.WriteLine("Rev:" + i);
+                    fileStream.Write(buffer, 0, i);
+                    getDownloadBytes = getDownloadBytes + i; // 已经读取的字节数.
+
+                    double downloadPercent = getDownloadBytes / (double)totalBytes;
+                    Console.WriteLine("下载百分比：" + downloadPercent);
+
+                    Console.WriteLine("进入进度条的值：" + (30.00 + downloadPercent * 40.00));
+                    // Without a length (-1) there is no percentage, so the bar stays where it is.
+                    if (totalBytes > 0)
+                        updateProcess?.NowProcesser(30.00 + (downloadPercent * 40.00));
+
+                    Console.WriteLine(String.Format("{0}/{1}", getDownloadBytes, totalBytes));
+                    i = netStream.Read(buffer, 0, buffer.Length);//循环读取下载
+                }
             }
-
-            if (netStream != null)
-                netStream.Close();
-            if (fileStream != null)
-                fileStream.Close();
+            catch (Exception e)
+            {
+                Console.WriteLine("下载异常：" + e.Message);
+            }
+            finally
+            {
+                if (netStream != null)
+                    netStream.Close();
+                if (fileStream != null)
+                    fileStream.Close();
+            }
         }
     }
 }

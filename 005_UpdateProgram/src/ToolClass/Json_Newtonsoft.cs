@@ -18,12 +18,12 @@ namespace UpdateProgram.ToolClass
         public String GetJsonFromServer(string ServerUrl)
         {
             HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(ServerUrl);
-            WebResponse httpResponse = httpRequest.GetResponse();
-            StreamReader streamReader = new StreamReader(httpResponse.GetResponseStream(), Encoding.Default);
-            String jsonStr = streamReader.ReadToEnd().Trim();
-            httpResponse.Close();
-            streamReader.Close();
-            return jsonStr;
+            using (WebResponse httpResponse = httpRequest.GetResponse())
+            using (StreamReader streamReader = new StreamReader(httpResponse.GetResponseStream(), Encoding.UTF8))
+            {
+                String jsonStr = streamReader.ReadToEnd().Trim();
+                return jsonStr;
+            }
         }
 
         public V_JsonInfo GetV_JsonInfoFromJson(string JsonStr)

@@ -8,7 +8,7 @@ namespace UpdateProgram.ToolClass
 {
     class ZIPFileOperation : IZIPFileOperation
     {
-        public void UnZip(string zipFilePath, string targetDirectory, string ZipPassword, Boolean ifOverwrite, UpdateProcessViewModel processViewModel)
+        public bool UnZip(string zipFilePath, string targetDirectory, string ZipPassword, Boolean ifOverwrite, UpdateProcessViewModel processViewModel)
         {
             Console.WriteLine("解压到目录：" + targetDirectory);
 
@@ -78,7 +78,7 @@ namespace UpdateProgram.ToolClass
                                         Console.WriteLine("i/100:" + (i / all));
                                         double percent = Math.Round((i / all * 30) + 70, 2);
                                         Console.WriteLine("当前解压的百分比为：" + percent);
-                                        processViewModel.NowProcesser(percent);
+                                        processViewModel?.NowProcesser(percent);
                                     }
                                     fileStream.Close();
                                 }
@@ -89,8 +89,8 @@ namespace UpdateProgram.ToolClass
                                     {
                                         fileStream.Close();
                                     }
-
-                                    continue;
+                                    FileAndDirectoryOperation.DeleteFile(targetDirectory + directoryName + fileName);
+                                    throw;
                                 }
                             }
 
@@ -103,9 +103,11 @@ namespace UpdateProgram.ToolClass
             catch (Exception e)
             {
                 Console.WriteLine("解压到目录发生异常：" + e.Message);
+                return false;
             }
             FileAndDirectoryOperation.DeleteFile(targetDirectory + "version.txt");
             FileAndDirectoryOperation.DeleteFile(zipFilePath);
+            return true;
         }
 
         private static bool IsInsideDirectory(string rootPath, string path)

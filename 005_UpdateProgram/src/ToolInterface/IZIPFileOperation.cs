@@ -12,7 +12,7 @@ namespace UpdateProgram.ToolInterface
         /// <param name="targetDirectory"></param>
         /// <param name="ZipPassword"></param>
         /// <param name="ifOverwrite"></param>
-        void UnZip(String zipFilePath, String targetDirectory, String ZipPassword,
+        bool UnZip(String zipFilePath, String targetDirectory, String ZipPassword,
             bool ifOverwrite, UpdateProcessViewModel processViewModel);
 
     }

@@ -124,9 +124,10 @@ namespace UpdateProgram.ToolViewModel
         private void UpdateStart(string AppName)
         {
             
-            // The flag is static and shared with UpdateTipViewModel, and once it is set the scan
-            // is skipped. Names are compared ignoring case and without ".exe", which ProcessName
-            // never includes.
+            // The flag is static and shared with UpdateTipViewModel; it is cleared first, so each
+            // start scans again for the program. Names are compared ignoring case and without
+            // ".exe", which ProcessName never includes.
+            ProcessFlag.IfUpdateProgramExists = false;
             if (!ProcessFlag.IfUpdateProgramExists)
             {
                 foreach (var process in Process.GetProcesses())
