@@ -60,9 +60,9 @@ namespace UpdateDeal.Dealer
             {
       
                 l = v_Json.latestAppInfo;
-                // Undoes the default-code-page read by taking those bytes back and decoding them
-                // as UTF-8; a null note throws and the method returns null.
-                l.note =Encoding.UTF8.GetString(Encoding.Default.GetBytes(l.note));
+                // The reply was read as UTF-8, so its bytes are taken back as UTF-8 too; a null note
+                // throws and the method returns null.
+                l.note =Encoding.UTF8.GetString(Encoding.UTF8.GetBytes(l.note));
                 if (l.note.Contains("\\n"))
                 {
                     // Turns the two-character sequence backslash-n into real CRLF, so "a\\nb"

@@ -18,16 +18,13 @@ namespace UpdateDeal.JSonOperate.VOperate
         public string GetJsonFromServer(string ServerUrl)
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(ServerUrl as string);
-            WebResponse respose = request.GetResponse();
-            // Reads with the system default code page, not UTF-8, so non-ASCII text can come back
-            // garbled; the note is repaired later in FromVServer.
-            System.IO.StreamReader streamReader = new System.IO.StreamReader(respose.GetResponseStream(), System.Text.Encoding.Default);
-            string jsonData = streamReader.ReadToEnd().Trim();
-            // Closed here rather than with using blocks, so an exception from ReadToEnd leaves the
-            // response open.
-            respose.Close();
-            streamReader.Close();
-            return jsonData;
+            // The server's JSON is UTF-8; response and reader are closed also when reading fails.
+            using (WebResponse respose = request.GetResponse())
+            using (System.IO.StreamReader streamReader = new System.IO.StreamReader(respose.GetResponseStream(), System.Text.Encoding.UTF8))
+            {
+                string jsonData = streamReader.ReadToEnd().Trim();
+                return jsonData;
+            }
         }
 
         /// <summary>
