@@ -22,7 +22,7 @@ namespace MelraLin
             if (IMutex.WaitOne(0, false))
             {
                 base.OnStartup(e);
-                Uri themeUri = WindowsVersionStyle.LocalSystemThem();
+                Uri themeUri = WindowsVersionStyle.LocalSystemTheme();
                 if (themeUri != null)
                 {
                     Resources.MergedDictionaries.Add(LoadComponent(themeUri) as ResourceDictionary);

@@ -90,7 +90,7 @@ namespace MelraLin.Presenter
         /// <summary>
         /// 1为投屏中的图标，0为未投屏的图标
         /// </summary>
-        public void caste_yes_1_OR_no_0_(int i)
+        public void ChangeMainIcon(int i)
         {
             string image = i == 1 ? "/Resource/Images/Home/casting.png" : "/Resource/Images/Home/not_casting.png";
             view.pictureICON.Source = new BitmapImage(new Uri(image, UriKind.RelativeOrAbsolute));
@@ -192,7 +192,7 @@ namespace MelraLin.Presenter
                     SettingValues.ConnectOrShooting = casting;
                     RunOnUI(() =>
                     {
-                        caste_yes_1_OR_no_0_(casting);
+                        ChangeMainIcon(casting);
                         view.cps();
                     });
                     break;

@@ -60,9 +60,9 @@ namespace UpdateProgram.RunningClass
                 return;
             }
             string downloadUrl = RemoteUrl ;
-            if(downloadRemoteFile.RemoteFileIfExit(downloadUrl))
+            if(downloadRemoteFile.RemoteFileIfExists(downloadUrl))
             {
-                Console.WriteLine("downloadRemoteFile.RemoteFileIfExit(downloadUrl)");
+                Console.WriteLine("downloadRemoteFile.RemoteFileIfExists(downloadUrl)");
                 Console.WriteLine("downloadUrl");
                 downloadRemoteFile.DownloadingRemoteFile(downloadUrl,
                 Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/tempUpdateFile.zip",updateProcess);
@@ -145,7 +145,7 @@ namespace UpdateProgram.RunningClass
             }
 
             String downloadUrl = v_JsonInfo.latestAppInfo.Url;
-            if (downloadRemoteFile.RemoteFileIfExit(downloadUrl))
+            if (downloadRemoteFile.RemoteFileIfExists(downloadUrl))
             {
                 downloadRemoteFile.DownloadingRemoteFile(downloadUrl,
                 Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/tempUpdateFile.zip",null);

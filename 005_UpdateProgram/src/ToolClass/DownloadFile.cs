@@ -14,7 +14,7 @@ namespace UpdateProgram.ToolClass
         /// </summary>
         /// <param name="downloadedFilePath">文件的路径</param>
         /// <returns>是否存在</returns>
-        public bool DownloadedFileIfExit(string downloadedFilePath)
+        public bool DownloadedFileIfExists(string downloadedFilePath)
         {
             return FileAndDirectoryOperation.IfExistsFile(downloadedFilePath);
         }
@@ -23,7 +23,7 @@ namespace UpdateProgram.ToolClass
         /// </summary>
         /// <param name="remoteUrl">远程文件的地址（包括文件）</param>
         /// <returns>是否存在的结果</returns>
-        public bool RemoteFileIfExit(string remoteUrl)
+        public bool RemoteFileIfExists(string remoteUrl)
         {
             WebResponse response = null;
             bool result = false;

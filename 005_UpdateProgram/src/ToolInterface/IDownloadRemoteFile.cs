@@ -10,14 +10,14 @@ namespace UpdateProgram.ToolInterface
         /// </summary>
         /// <param name="remoteUrl"></param>
         /// <returns>true表示存在，false表示不存在</returns>
-        bool RemoteFileIfExit(String remoteUrl);
+        bool RemoteFileIfExists(String remoteUrl);
 
         /// <summary>
         /// 下载过程中，检测是否已经下载了本地文件
         /// </summary>
         /// <param name="downloadedFilePath">目标url</param>
         /// <returns>Ture则目标url存在文件</returns>
-        bool DownloadedFileIfExit(String downloadedFilePath);
+        bool DownloadedFileIfExists(String downloadedFilePath);
 
         /// <summary>
         /// 下载远程文件并打印出下载进度，保存下来

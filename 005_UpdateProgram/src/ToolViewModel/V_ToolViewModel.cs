@@ -184,11 +184,11 @@ namespace UpdateProgram.ToolViewModel
             #region 创建互斥
             // Receives createdNew from the Mutex constructor. The exit prompt below is shown only
             // when it is true.
-            bool tempInt = false;
-            Mutex CreateAMutex = new Mutex(false, updateProgramID, out tempInt);
+            bool createdNew = false;
+            Mutex CreateAMutex = new Mutex(false, updateProgramID, out createdNew);
             MessageBoxResult ifEXIT = MessageBoxResult.None;
             bool userFlag = false;
-            if (tempInt)
+            if (createdNew)
             {
                 
                 Console.WriteLine("已存在该程序");

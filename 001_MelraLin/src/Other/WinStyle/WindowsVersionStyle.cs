@@ -24,15 +24,15 @@ namespace MelraLin.Other.WinStyle
         /// Returns null for every version except XP and 7, so the caller must treat null as keeping
         /// the default theme.
         /// </summary>
-        public static Uri LocalSystemThem()
+        public static Uri LocalSystemTheme()
         {
             Uri uri = null;
             //获取当前操作系统。
             OperatingSystem os = Environment.OSVersion;
 
             // Only major and minor are compared; build numbers are ignored.
-            string Pid = os.Version.Major.ToString() + "." + os.Version.Minor.ToString();
-            switch (Pid)
+            string versionNumber = os.Version.Major.ToString() + "." + os.Version.Minor.ToString();
+            switch (versionNumber)
             {
 
                 case Windows2000:

@@ -236,7 +236,7 @@ namespace MelraLin.View.Function
             // The delegates are taken here, on the caller's thread, and run later on the UI
             // dispatcher.
             ChangeMainContent cmc = LocalShootValue.PageValues.home.homePresenter.ChangeMainContent;
-            ChangeMainICON cmi = LocalShootValue.PageValues.home.homePresenter.caste_yes_1_OR_no_0_;
+            ChangeMainICON cmi = LocalShootValue.PageValues.home.homePresenter.ChangeMainIcon;
 
             ThreadPool.QueueUserWorkItem(delegate
             {

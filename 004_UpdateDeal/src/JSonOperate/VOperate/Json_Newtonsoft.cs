@@ -19,8 +19,8 @@ namespace UpdateDeal.JSonOperate.VOperate
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(ServerUrl as string);
             // The server's JSON is UTF-8; response and reader are closed also when reading fails.
-            using (WebResponse respose = request.GetResponse())
-            using (System.IO.StreamReader streamReader = new System.IO.StreamReader(respose.GetResponseStream(), System.Text.Encoding.UTF8))
+            using (WebResponse response = request.GetResponse())
+            using (System.IO.StreamReader streamReader = new System.IO.StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8))
             {
                 string jsonData = streamReader.ReadToEnd().Trim();
                 return jsonData;

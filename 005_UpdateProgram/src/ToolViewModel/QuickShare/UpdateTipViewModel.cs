@@ -83,7 +83,7 @@ namespace UpdateProgram.ToolViewModel.QuickShare
             }
             else
             {
-                CancelChoid();
+                CancelChoice();
             }
         }
         /// <summary>
@@ -107,12 +107,12 @@ namespace UpdateProgram.ToolViewModel.QuickShare
             }
             // The dialog closes only when the flag is clear; otherwise it stays open.
             if (ProcessFlag.IfUpdateProgramExists == false)
-                CancelChoid();
+                CancelChoice();
         }
         /// <summary>
         /// 取消更新
         /// </summary>
-        private void CancelChoid()
+        private void CancelChoice()
         {
             Console.WriteLine("取消操作");
             if (dealWindow != null)
