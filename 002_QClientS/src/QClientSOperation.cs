@@ -64,11 +64,9 @@ namespace QClientS
         {
             // Falls back to default(T) when the read object is not a T.
             object result = Marshal.PtrToStructure(ptr, typeof(T));
-            T returnResult;
             if (result is T)
             {
-                returnResult = (T)result;
-                return returnResult;
+                return (T)result;
             }
             return default(T);
         }

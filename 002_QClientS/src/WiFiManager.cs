@@ -198,9 +198,7 @@ namespace QClientS
             {
                 // Uses the fourth octet of the last IP-enabled adapter address; a non-IPv4 address
                 // or an empty result makes the parse throw, and the result stays 0.
-                string ip_lastbyteStr = getIp().Split('.')[3];
-                char ip_lastbyteChar = (char)int.Parse(ip_lastbyteStr);
-                ip_lastbyte = (byte)ip_lastbyteChar;
+                ip_lastbyte = (byte)int.Parse(getIp().Split('.')[3]);
             }
             catch
             {
@@ -282,7 +280,7 @@ namespace QClientS
             UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Parse(connectedStr), CastValues.DATAPORT));
             Byte[] sendbytes = new Byte[256];
             // Probe byte 21 is sent; a reply whose first byte is 22 counts as a match.
-            sendbytes[0] = (byte)21;
+            sendbytes[0] = 21;
             IPEndPoint remote = null;
             // Up to five tries with a 2 s receive timeout, so a silent address costs about 10 s.
             udp.Client.ReceiveTimeout = 2000;

@@ -183,14 +183,11 @@ namespace MelraLin.View
             }
         }
 
-        private delegate void ReKeyDownInNormal();
-
         private void MainWindow_StateChanged(object sender, EventArgs e)
         {
             if (this.WindowState == WindowState.Normal)
             {
-                ReKeyDownInNormal rin = new ReKeyDownInNormal(PinCodePage.GetPinCodePage().ReKeyDown);
-                rin.Invoke();
+                PinCodePage.GetPinCodePage().ReKeyDown();
             }
         }
     }

@@ -55,11 +55,9 @@ namespace UpdateDeal.Dealer
                 return null;
             if (v_Json == null || v_Json.latestAppInfo == null)
                 return null;
-            LatestAppInfo l = new LatestAppInfo();
+            LatestAppInfo l = v_Json.latestAppInfo;
             try
             {
-      
-                l = v_Json.latestAppInfo;
                 // The reply was read as UTF-8, so its bytes are taken back as UTF-8 too; a null note
                 // throws and the method returns null.
                 l.note =Encoding.UTF8.GetString(Encoding.UTF8.GetBytes(l.note));

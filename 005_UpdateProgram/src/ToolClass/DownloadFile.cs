@@ -31,7 +31,7 @@ namespace UpdateProgram.ToolClass
             try
             {
                 response = WebRequest.Create(remoteUrl).GetResponse();
-                result = response == null ? false : true;
+                result = response != null;
             }
             catch (Exception)
             {
@@ -56,11 +56,7 @@ namespace UpdateProgram.ToolClass
         /// <param name="updateProcess">进度条的改变属性</param>
         public void DownloadingRemoteFile(string remoteUrl, string saveLocalPath, UpdateProcessViewModel updateProcess)
         {
-            WebResponse response = null;
-
-            WebRequest webRequest = WebRequest.Create(remoteUrl);
-
-            response = webRequest.GetResponse();
+            WebResponse response = WebRequest.Create(remoteUrl).GetResponse();
 
             if (response == null)
                 return;

@@ -21,14 +21,13 @@ namespace UpdateProgram.ToolClass
             using (WebResponse httpResponse = httpRequest.GetResponse())
             using (StreamReader streamReader = new StreamReader(httpResponse.GetResponseStream(), Encoding.UTF8))
             {
-                String jsonStr = streamReader.ReadToEnd().Trim();
-                return jsonStr;
+                return streamReader.ReadToEnd().Trim();
             }
         }
 
         public V_JsonInfo GetV_JsonInfoFromJson(string JsonStr)
         {
-            V_JsonInfo jsonInfo = new V_JsonInfo();
+            V_JsonInfo jsonInfo;
 
             try
             {

@@ -27,7 +27,7 @@ namespace MelraLin.Other.DLLOperate
       
         public static void DestroyDLL()
         {
-            QClientS.SOperation.ClientDllAPI_Destroy(); ;
+            QClientS.SOperation.ClientDllAPI_Destroy();
         }
 
         /// <summary>
@@ -50,12 +50,10 @@ namespace MelraLin.Other.DLLOperate
             {
                 return getIP.DeviceName;
             }
-            string RemoteServerIP = SettingValues.IP_NowConnected;
-            string RemoteDeviceName = string.Empty;
             UdpClient udpc = new UdpClient();
             byte[] SendData = new byte[1024];
             IPAddress remoteServerIPAddress = null;
-            if (!IPAddress.TryParse(RemoteServerIP, out remoteServerIPAddress) || remoteServerIPAddress == null)
+            if (!IPAddress.TryParse(SettingValues.IP_NowConnected, out remoteServerIPAddress) || remoteServerIPAddress == null)
             {
                 LogMsg.PLog("不是有效IP");
                 udpc.Close();
@@ -119,9 +117,7 @@ namespace MelraLin.Other.DLLOperate
             }
             Array.Copy(result, nPosition, DeviceInfo, 0, nDeviceInfoLength);
             // The text after the header is returned as the device name, decoded as UTF-8.
-            RemoteDeviceName = Encoding.UTF8.GetString(DeviceInfo);
-            
-            return RemoteDeviceName;
+            return Encoding.UTF8.GetString(DeviceInfo);
         }
     }
     

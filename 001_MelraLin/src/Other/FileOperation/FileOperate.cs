@@ -20,7 +20,7 @@ namespace MelraLin.Other.FileOperation
             DataBank.WriteIntoFile(SettingValues.Cross_Server_IP, SettingValues.Cross_Port.ToString(),
                 SettingValues.EncodingAlgorithm_X264_OR_OpenH264.ToString(), SettingValues.EncodingAlgorithm_Auto.ToString(),
                 SettingValues.ExtendScreen.ToString(), SettingValues.SoundTranslationStatus.ToString(), SettingValues.MouseAccelerateStatus.ToString(),
-                SettingValues.PinCode6,SettingValues.PinCode8,((PageValues.ShootOrIndex as View.PinCode.PinCodePage) is View.PinCode.PinCodePage ? true.ToString() : false.ToString()), SettingValues.Record_ConnectOrShooting.ToString());
+                SettingValues.PinCode6,SettingValues.PinCode8,(PageValues.ShootOrIndex is View.PinCode.PinCodePage).ToString(), SettingValues.Record_ConnectOrShooting.ToString());
         }
 
         /// <summary>

@@ -101,8 +101,7 @@ namespace MelraLin.Presenter.Function
                         // at top 60 while casting and 190.81 by 121.98 at top 80 otherwise.
                         this.view.shootStatus.Width = 165.4;
                         this.view.shootStatus.Height = 154.39;
-                        Thickness th = new Thickness(269, 60, 0, 0);
-                        this.view.shootStatus.Margin = th;
+                        this.view.shootStatus.Margin = new Thickness(269, 60, 0, 0);
                     }
                     else if (i == 0)
                     {
@@ -116,8 +115,7 @@ namespace MelraLin.Presenter.Function
                         }
                         this.view.shootStatus.Width = 190.81;
                         this.view.shootStatus.Height = 121.98;
-                        Thickness th = new Thickness(269, 80, 0, 0);
-                        this.view.shootStatus.Margin = th;
+                        this.view.shootStatus.Margin = new Thickness(269, 80, 0, 0);
                     }
                 },
                 null);

@@ -22,7 +22,7 @@ namespace MelraLin.Presenter.Menu
         public void ChangeViewCheckBox()
         {
            
-            SOperation.ClientDllAPI_AVDataSender_EncodeType((int)SettingValues.EncodingAlgorithm_X264_OR_OpenH264, SettingValues.EncodingAlgorithm_Auto == EncodingAlgorithm_Auto.NO ? true : false);
+            SOperation.ClientDllAPI_AVDataSender_EncodeType((int)SettingValues.EncodingAlgorithm_X264_OR_OpenH264, SettingValues.EncodingAlgorithm_Auto == EncodingAlgorithm_Auto.NO);
             //视频压缩方式改变，重新启动投屏
             SOperation.ClientDllAPI_AVDataSender_MirroringThenRestart();
         }

@@ -24,7 +24,6 @@ namespace MelraLin.View.Menu
         {
             return ChangeInformationInstance;
         }
-        private System.Action backForConfirm;
         public void OpenPage(string ServeIP, string Port)
         {
             port.Text = Port;
@@ -47,8 +46,7 @@ namespace MelraLin.View.Menu
         {
             // The dialog is hidden first; only Confirm runs AfterConfirm, and Cancel just hides.
             Close();
-            this.backForConfirm = new Action(EncodingAndCross.GetEncodingAndCross().AfterConfirm);
-            backForConfirm.Invoke();
+            EncodingAndCross.GetEncodingAndCross().AfterConfirm();
         }
         private void Cancel_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {

@@ -119,8 +119,6 @@ namespace MelraLin.View.Menu
         }
         private void WinSizeChange(object sender, SizeChangedEventArgs e)
         {
-
-            double nowWidth = this.ActualWidth, nowHeight = this.ActualHeight;
         }
     }
 }

@@ -99,8 +99,6 @@ namespace MelraLin.View.PinCode
             thread.Start();
         }
 
-        private delegate void ChangePage(Page page);
-
         //进行设备与输入验证码页的切换
         private void ButtonEvents(object sender, RoutedEventArgs e)
         {
@@ -109,8 +107,7 @@ namespace MelraLin.View.PinCode
             if (tempButton == BackToPin)
             {
                 //回去时要把页面传过去
-                ChangePage change = PageValues.home.homePresenter.ChangeMainContent;
-                change(PinCodePage.GetPinCodePage()); //获取落地页（Pin码页面）             
+                PageValues.home.homePresenter.ChangeMainContent(PinCodePage.GetPinCodePage()); //获取落地页（Pin码页面）             
             }
         }
 

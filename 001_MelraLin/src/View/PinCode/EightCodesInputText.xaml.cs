@@ -220,8 +220,7 @@ namespace MelraLin.View.PinCode
                 if (!SettingValues.PinCode8.Equals(string.Empty))
                 {
                     //先把文本中的pincode取出放到TB中
-                    string temp = SettingValues.PinCode8;
-                    foreach (char num in temp)
+                    foreach (char num in SettingValues.PinCode8)
                     {
                         presenter.getNumber(num.ToString());
                     }

@@ -114,8 +114,7 @@ namespace MelraLin.View.PinCode
             {
                 // Navigation goes through the home presenter, so that presenter must exist before
                 // this button is used.
-                PinCodePageModel.ChangePage myChangepage = new PinCodePageModel.ChangePage(Other.LocalShootValue.PageValues.home.homePresenter.ChangeMainContent);
-                myChangepage(DevicesConnectionPage.GetDevicesConnectionPage());
+                Other.LocalShootValue.PageValues.home.homePresenter.ChangeMainContent(DevicesConnectionPage.GetDevicesConnectionPage());
             }
             else if (btn == ClickToConnection)
             {

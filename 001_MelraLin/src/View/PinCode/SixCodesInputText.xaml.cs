@@ -151,8 +151,7 @@ namespace MelraLin.View.PinCode
             {
                 if (!Other.LocalShootValue.SettingValues.PinCode6.Equals(string.Empty))
                 {
-                    string s = Other.LocalShootValue.SettingValues.PinCode6;
-                    foreach (char c in s)
+                    foreach (char c in Other.LocalShootValue.SettingValues.PinCode6)
                     {
                         presenter.getNumber(c.ToString());
                     }

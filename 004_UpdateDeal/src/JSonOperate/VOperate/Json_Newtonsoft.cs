@@ -17,13 +17,12 @@ namespace UpdateDeal.JSonOperate.VOperate
         /// <returns>获得的返回值</returns>
         public string GetJsonFromServer(string ServerUrl)
         {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(ServerUrl as string);
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(ServerUrl);
             // The server's JSON is UTF-8; response and reader are closed also when reading fails.
             using (WebResponse response = request.GetResponse())
             using (System.IO.StreamReader streamReader = new System.IO.StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8))
             {
-                string jsonData = streamReader.ReadToEnd().Trim();
-                return jsonData;
+                return streamReader.ReadToEnd().Trim();
             }
         }
 
@@ -34,7 +33,7 @@ namespace UpdateDeal.JSonOperate.VOperate
         /// <returns>传出得到的对象</returns>
         public V_JsonInfo GetV_JsonInfoFromJson(string JsonStr)
         {
-            V_JsonInfo v_Json = new V_JsonInfo();
+            V_JsonInfo v_Json;
 
             try
             {
