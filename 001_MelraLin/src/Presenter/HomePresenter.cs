@@ -1,4 +1,5 @@
 using MelraLin.Model;
+using MelraLin.Other.AllEnum;
 using MelraLin.Other.DLLOperate;
 using MelraLin.Other.LocalShootValue;
 using MelraLin.Other.Logger;
@@ -122,7 +123,7 @@ namespace MelraLin.Presenter
         {
             LogMsg.PLog(string.Format("引擎消息：{0},{1},{2}", (CastMessage)type, para_1, para_2));
             // Casts at once when the "cast on connecting" box is checked.
-            int mode = SettingValues.ConnectOrShooting == 1 ? (int)CastSituation.SHOOTING : (int)CastSituation.CONNECTION;
+            int mode = SettingValues.ConnectOrShooting == (int)SettingsPageConnectOrShooting.Shooting ? (int)CastSituation.SHOOTING : (int)CastSituation.CONNECTION;
             switch ((CastMessage)type)
             {
                 case CastMessage.DEVICE_FOUND:

@@ -60,7 +60,7 @@ namespace MelraLin.Other.DLLOperate
                 return "No Device Information...";
             }
             
-            IPEndPoint Target_iep = new IPEndPoint(remoteServerIPAddress, 11105);
+            IPEndPoint Target_iep = new IPEndPoint(remoteServerIPAddress, CastValues.DATAPORT);
             // The first byte is the request type; the other 1023 bytes stay zero.
             SendData[0] = 0x01;     //数据类型 获取远程服务器名称（代码中是设备名称）
             byte[] result = null;

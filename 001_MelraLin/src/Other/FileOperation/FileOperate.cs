@@ -1,3 +1,4 @@
+using MelraLin.Other.AllEnum;
 using MelraLin.Other.LocalShootValue;
 using QClientS;
 using RecordInformation;
@@ -49,9 +50,9 @@ namespace MelraLin.Other.FileOperation
             {
                 SettingValues.Cross_Server_IP = serverIp;
             }
-            // TryParse writes 0 on failure, so the port is set to 10022 afterwards.
+            // TryParse writes 0 on failure, so the port is set to the default afterwards.
             if (!int.TryParse(port, out SettingValues.Cross_Port)) {
-                SettingValues.Cross_Port = 10022;
+                SettingValues.Cross_Port = CastValues.Cross_Port;
             }
             // Anything other than the exact X264 name, including an empty string, becomes
             // OpenH264.
@@ -77,12 +78,12 @@ namespace MelraLin.Other.FileOperation
             if (extendScreen.Equals(1.ToString()))
             {
                 Logger.LogMsg.PLog("当前为扩展屏");
-                SettingValues.ExtendScreen = 1;
+                SettingValues.ExtendScreen = (int)ExtendScreenMode.EXTEND;
             }
             else
             {
                 Logger.LogMsg.PLog("当前为主屏");
-                SettingValues.ExtendScreen = 0;
+                SettingValues.ExtendScreen = (int)ExtendScreenMode.MAIN;
             }
             // Sound and mouse settings default to on; only the exact text "False" turns them off.
             if (soundTranslation.Equals(false.ToString()))
@@ -125,14 +126,14 @@ namespace MelraLin.Other.FileOperation
             if (connectOrShooting.Equals(1.ToString()))
             {
                 Logger.LogMsg.PLog("当前自动连接投屏：已选择");
-                SettingValues.Record_ConnectOrShooting = 1;
-                SettingValues.ConnectOrShooting = 1;
+                SettingValues.Record_ConnectOrShooting = (int)SettingsPageConnectOrShooting.Shooting;
+                SettingValues.ConnectOrShooting = (int)SettingsPageConnectOrShooting.Shooting;
             }
             else
             {
                 Logger.LogMsg.PLog("当前自动连接投屏：未选择");
-                SettingValues.Record_ConnectOrShooting = 0;
-                SettingValues.ConnectOrShooting = 0;
+                SettingValues.Record_ConnectOrShooting = (int)SettingsPageConnectOrShooting.Connect;
+                SettingValues.ConnectOrShooting = (int)SettingsPageConnectOrShooting.Connect;
             }   
         }
     }

@@ -1,3 +1,4 @@
+using MelraLin.Other.AllEnum;
 using MelraLin.View;
 using QClientS;
 using System;
@@ -56,7 +57,7 @@ namespace MelraLin.Other.LocalShootValue
         /// <summary>
         /// 1为延伸屏,0为其他
         /// </summary>
-        public static int ExtendScreen = 1;
+        public static int ExtendScreen = (int)ExtendScreenMode.EXTEND;
         /// <summary>
         /// 鼠标加速状态
         /// </summary>
@@ -69,13 +70,13 @@ namespace MelraLin.Other.LocalShootValue
         #endregion
         #region 投屏连接js方式
         //记录当前投屏方式
-        public static int ConnectOrShooting = 0;
+        public static int ConnectOrShooting = (int)SettingsPageConnectOrShooting.Connect;
 
         /// <summary>
         /// This value is saved to the file; ReadInfo sets ConnectOrShooting to the same value on
         /// load.
         /// </summary>
-        public static int Record_ConnectOrShooting = 0;
+        public static int Record_ConnectOrShooting = (int)SettingsPageConnectOrShooting.Connect;
         /// <summary>
         /// 投屏窗口句柄
         /// </summary>

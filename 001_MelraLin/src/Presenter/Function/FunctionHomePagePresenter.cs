@@ -1,3 +1,4 @@
+using MelraLin.Other.AllEnum;
 using MelraLin.Other.DLLOperate;
 using MelraLin.Other.LocalShootValue;
 using System.Threading;
@@ -51,13 +52,13 @@ namespace MelraLin.Presenter.Function
                 SynchronizationContext.Current.Post(
                 (pl) =>
                 {
-                    if (SettingValues.ConnectOrShooting == 0)
+                    if (SettingValues.ConnectOrShooting == (int)SettingsPageConnectOrShooting.Connect)
                     {
                         ChangePicture(0);
                         GotoFrame(MelraLin.View.Function.UnShootContent.GetUnShootContent());
 
                     }
-                    else if (SettingValues.ConnectOrShooting == 1)
+                    else if (SettingValues.ConnectOrShooting == (int)SettingsPageConnectOrShooting.Shooting)
                     {
                         ChangePicture(1);
                         GotoFrame(ShootingContent.GetShootingContent());
@@ -148,12 +149,12 @@ namespace MelraLin.Presenter.Function
         }
 
         /// <summary>
-        /// Capture mode 0 with a restart returns casting to the main screen.
+        /// Capture mode MAIN with a restart returns casting to the main screen.
         /// </summary>
         public void StopCastReturnHomeScreenModel()
         {
             //当前设备停止投屏
-            SOperation.ClientDllAPI_AVDataSender_CaptureScreen(0);
+            SOperation.ClientDllAPI_AVDataSender_CaptureScreen((int)ExtendScreenMode.MAIN);
             SOperation.ClientDllAPI_AVDataSender_MirroringThenRestart();
         }
     }

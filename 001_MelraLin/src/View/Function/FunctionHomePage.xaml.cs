@@ -71,7 +71,7 @@ namespace MelraLin.View.Function
             LogMsg.PLog("功能页初始化");
             // ExtendScreen 0 means main screen (index 0); any other value selects the extended
             // screen (index 1).
-            if (LocalShootValue.SettingValues.ExtendScreen == 0)
+            if (LocalShootValue.SettingValues.ExtendScreen == (int)ExtendScreenMode.MAIN)
             {
                 castingStatus.SelectedIndex = 0;
                 LogMsg.PLog("。。。主屏。。。");
@@ -137,11 +137,11 @@ namespace MelraLin.View.Function
                 if (castingStatus.SelectedIndex == 0)
                 {
                     // Only values 0 and 1 are ever stored here.
-                    LocalShootValue.SettingValues.ExtendScreen = 0;
+                    LocalShootValue.SettingValues.ExtendScreen = (int)ExtendScreenMode.MAIN;
                 }
                 else
                 {
-                    LocalShootValue.SettingValues.ExtendScreen = 1;
+                    LocalShootValue.SettingValues.ExtendScreen = (int)ExtendScreenMode.EXTEND;
                 }
                 
                 LogMsg.PLog("FunctionHomePage_ComboBox");

@@ -33,7 +33,7 @@ namespace MelraLin.View.Function
             // The flag is set before the native call, so the start is marked as coming from the
             // screen button.
             LocalShootValue.SettingValues.isScreenButton = true;
-            if (LocalShootValue.SettingValues.ExtendScreen == 0) LogMsg.PLog("============\nExtend值为主屏\n=============");
+            if (LocalShootValue.SettingValues.ExtendScreen == (int)ExtendScreenMode.MAIN) LogMsg.PLog("============\nExtend值为主屏\n=============");
             else LogMsg.PLog("============\nExtend值为扩展屏\n=============");
             SOperation.ClientDllAPI_AVDataSender_Click();
         }

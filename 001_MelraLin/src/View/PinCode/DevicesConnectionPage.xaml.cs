@@ -1,4 +1,5 @@
 using MelraLin.Other.FileOperation;
+using MelraLin.Other.AllEnum;
 using MelraLin.Other.LocalShootValue;
 using MelraLin.Other.Logger;
 using MelraLin.Presenter.PinCode;
@@ -43,11 +44,11 @@ namespace MelraLin.View.PinCode
             SOperation.ClientDllAPI_DeviceFinder_StartOrStop_Broadcasting(true);
 
             //查看当前是否要直接投屏
-            if (SettingValues.Record_ConnectOrShooting == 0)
+            if (SettingValues.Record_ConnectOrShooting == (int)SettingsPageConnectOrShooting.Connect)
             {
                 ShootingOrConnecting.IsChecked = false;
             }
-            else if (SettingValues.Record_ConnectOrShooting == 1)
+            else if (SettingValues.Record_ConnectOrShooting == (int)SettingsPageConnectOrShooting.Shooting)
             {
                 ShootingOrConnecting.IsChecked = true;
             }
@@ -78,14 +79,14 @@ namespace MelraLin.View.PinCode
             if (ShootingOrConnecting.IsChecked.Equals(true))
             {
                 LogMsg.PLog("选中直接投屏");
-                SettingValues.ConnectOrShooting = 1;
-                SettingValues.Record_ConnectOrShooting = 1;
+                SettingValues.ConnectOrShooting = (int)SettingsPageConnectOrShooting.Shooting;
+                SettingValues.Record_ConnectOrShooting = (int)SettingsPageConnectOrShooting.Shooting;
             }
             else if (ShootingOrConnecting.IsChecked.Equals(false))
             {
                 LogMsg.PLog("未选中直接投屏");
-                SettingValues.ConnectOrShooting = 0;
-                SettingValues.Record_ConnectOrShooting = 0;
+                SettingValues.ConnectOrShooting = (int)SettingsPageConnectOrShooting.Connect;
+                SettingValues.Record_ConnectOrShooting = (int)SettingsPageConnectOrShooting.Connect;
             }
 
             // The choice is written to file on a worker thread so the click handler does not wait
