@@ -1,7 +1,7 @@
 namespace UpdateDeal
 {
     /// <summary>
-    /// Empty type with no members; nothing in the shown library refers to it.
+    /// Empty type with no members; nothing in the library refers to it.
     /// </summary>
     public class UpdateDealPlaceholder
     {

@@ -6,7 +6,7 @@ namespace UpdateDeal.JSonOperate.JsonModel
         public string note { get; set; }//更新的说明
         public string version { get; set; }//更新的具体版本
         /// <summary>
-        /// Kept as a raw number; the shown code never converts it to a date.
+        /// Kept as a raw number; the program never converts it to a date.
         /// </summary>
         public long date { get; set; }//更新时间
     }
