@@ -195,18 +195,18 @@ namespace UpdateProgram.ToolViewModel.QuickShare
         /// <summary>
         /// 当前下载进度
         /// </summary>
-        /// <param name="processWidth"></param>
-        public void NowProcesser(double processWidth)
+        /// <param name="processPercent"></param>
+        public void NowProcesser(double processPercent)
         {
-            // processWidth is a percentage, so 45.678 rounds to 45.68 and gives width 182.72 on a
+            // processPercent 45.678 rounds to 45.68 and gives width 182.72 on a
             // 400-wide bar. Values of 99 or more are held at 99, so only ChangeProcess reaches 100
             // and finishes.
             Application.Current.Dispatcher.Invoke(() => {
-                Console.WriteLine("当前processWidth:" + processWidth.ToString());
-                processWidth = Math.Round(processWidth, 2);
+                Console.WriteLine("当前processPercent:" + processPercent.ToString());
+                processPercent = Math.Round(processPercent, 2);
                 Console.WriteLine("当前BarTotalWidth=" + BarTotalWidth.ToString());
-                Console.WriteLine("当前(updateProcessModel.ProcessBarWidth+processWidth)=" + (updateProcessModel.ProcessBarWidth + processWidth).ToString());
-                if (processWidth >= 99)
+                Console.WriteLine("当前(updateProcessModel.ProcessBarWidth+processPercent)=" + (updateProcessModel.ProcessBarWidth + processPercent).ToString());
+                if (processPercent >= 99)
                 {
                     updateProcessModel.ProcessBarWidth = (0.99) * BarTotalWidth;
                     updateProcessModel.ProcessNumber = 99.ToString();
@@ -214,8 +214,8 @@ namespace UpdateProgram.ToolViewModel.QuickShare
                 }
                 else
                 {
-                    updateProcessModel.ProcessBarWidth = (processWidth / 100) * BarTotalWidth;
-                    updateProcessModel.ProcessNumber =  processWidth.ToString();
+                    updateProcessModel.ProcessBarWidth = (processPercent / 100) * BarTotalWidth;
+                    updateProcessModel.ProcessNumber =  processPercent.ToString();
                     updateProcessModel.ProcessNumberLeft = updateProcessModel.ProcessBarWidth - 21;
                 }
                     
